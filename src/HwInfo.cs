@@ -70,4 +70,11 @@ namespace MonitorPC
         /// </summary>
         public static double? SensorValue(Sensor s) { return s == null ? (double?)null : s.Value; }
     }
+
+    internal class Sensor
+    {
+        public string Name = "";
+        public string Type = "";
+        public float Value;
+    }
 }

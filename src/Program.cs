@@ -1,0 +1,10 @@
+namespace MonitorPC
+{
+    internal static class Program
+    {
+        private static void Main()
+        {
+            GuardiaoHost.Rodar();
+        }
+    }
+}
