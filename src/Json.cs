@@ -54,9 +54,9 @@ namespace MonitorPC
         /// </summary>
         public static string Obj(params string[] pairs)
         {
-            List<string> L = new List<string>();
-            foreach (string p in pairs) if (!string.IsNullOrEmpty(p)) L.Add(p);
-            return "{" + string.Join(",", L.ToArray()) + "}";
+            List<string> nonEmpty = new List<string>();
+            foreach (string p in pairs) if (!string.IsNullOrEmpty(p)) nonEmpty.Add(p);
+            return "{" + string.Join(",", nonEmpty.ToArray()) + "}";
         }
 
         /// <summary>
